@@ -3,11 +3,12 @@ using Core;
 using Core.Repository;
 using mivoBex.Domain;
 using mivoBex.Interface;
+using mivoBex.Interface.Repository;
 using MyLibrary;
 
 namespace mivoBex.Repository
 {
-    public class cysalinPayee1Repository : GenericADORepository<cysalinPayee1>
+    public class cysalinPayee1Repository : GenericADORepository<cysalinPayee1>, ItsbPayee1Repository
     {
         #region -- 建构函式 --
         /// <summary>

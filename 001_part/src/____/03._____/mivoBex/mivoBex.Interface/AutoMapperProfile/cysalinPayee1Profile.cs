@@ -7,10 +7,10 @@ namespace mivoBex.Interface.AutoMapperProfile
     public class cysalinPayee1Profile : Profile
     {
         // 設定 Mapping 關係
-        protected override void Configure()
+        public cysalinPayee1Profile()
         {
-           Mapper.CreateMap<cysalinPayee1, cysalinPayee1DTO>();
-           Mapper.CreateMap<cysalinPayee1DTO, cysalinPayee1>();
+           CreateMap<cysalinPayee1, cysalinPayee1DTO>();
+           CreateMap<cysalinPayee1DTO, cysalinPayee1>();
         }
     }
 }
