@@ -13,3 +13,8 @@ CREATE TABLE cysalinPayee1 (
     StopDate DATETIME,
     PRIMARY KEY (cysalinPayeeKind, cysalinPayeeNo1)
 );
+DROP TABLE IF EXISTS mivoBex01;
+CREATE TABLE mivoBex01 (
+    SystemYear INT NOT NULL PRIMARY KEY,
+    SystemNo INT NOT NULL
+);

@@ -4,6 +4,7 @@ using System.Configuration;
 using System.Data.Common;
 using System.IO;
 using AutoMapper;
+using mivoBex.Biz;
 using mivoBex.Domain.DTOs;
 using mivoBex.Interface.AutoMapperProfile;
 using mivoBex.Interface.Service;
@@ -73,6 +74,12 @@ namespace mivoBex.Example
             ItsbPayee1Service xPayeeService = xService;
             Console.WriteLine("DeleteDataByKeys(B, 0001): " + xPayeeService.DeleteDataByKeys("B", "0001"));
             Print("SelectAllData", xService.SelectAllData());
+
+            //取得年度系統編號
+            mivoBexBase01 xBase = new mivoBexBase01();
+            Console.WriteLine("getSystemNo(2026): " + xBase.getSystemNo(2026, "mivoBex"));
+            Console.WriteLine("getSystemNo(2026): " + xBase.getSystemNo(2026, "mivoBex"));
+            Console.WriteLine("getSystemNo(2027): " + xBase.getSystemNo(2027, "mivoBex"));
         }
 
         private static cysalinPayee1DTO NewPayee(string pKind, string pNo1, string pName)

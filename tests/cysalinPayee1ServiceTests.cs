@@ -5,6 +5,7 @@ using System.Data.Common;
 using System.IO;
 using System.Linq;
 using AutoMapper;
+using mivoBex.Biz;
 using mivoBex.Domain.DTOs;
 using mivoBex.Interface.AutoMapperProfile;
 using mivoBex.Interface.Service;
@@ -154,6 +155,14 @@ namespace mivoBex.Tests
             Assert.Equal("ptsbPayeeNo1", Assert.Throws<ArgumentNullException>(() => _service.DeleteDataByKeys("A", "")).ParamName);
             Assert.Equal("ptsbPayeeKindOld", Assert.Throws<ArgumentNullException>(() => _service.EditData(Payee("A", "0001", "x"), "", "0001")).ParamName);
             Assert.Equal(3, _service.SelectAllData().Count());
+        }
+
+        [Fact]
+        public void GetSystemNo_CountsEachYearOnItsOwn()
+        {
+            mivoBexBase01 xBase = new mivoBexBase01();
+
+            Assert.Equal(new[] { 1, 2, 1, 3 }, new[] { 2026, 2026, 2027, 2026 }.Select(x => xBase.getSystemNo(x, "mivoBex")));
         }
     }
 }
