@@ -16,23 +16,12 @@ namespace mivoBex.Example
     /// <summary>
     /// 範例：依設定檔連線，逐一執行繳款單位的各項作業
     /// </summary>
-    class Program
+    public class Program
     {
         static void Main()
         {
             ConnectionStringSettings xSetting = ConfigurationManager.ConnectionStrings["mivoBex"];
-
-            //由 schema.sql 建立資料表
-            DbProviderFactory xFactory = DbProviderFactories.GetFactory(xSetting.ProviderName);
-            using (DbConnection xConnection = xFactory.CreateConnection())
-            using (DbCommand xCommand = xFactory.CreateCommand())
-            {
-                xConnection.ConnectionString = xSetting.ConnectionString;
-                xConnection.Open();
-                xCommand.Connection = xConnection;
-                xCommand.CommandText = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schema.sql"));
-                xCommand.ExecuteNonQuery();
-            }
+            CreateTables(xSetting);
 
             Mapper.Initialize(cfg => cfg.AddProfile<cysalinPayee1Profile>());
             cysalinPayee1Service xService = new cysalinPayee1Service(
@@ -82,7 +71,25 @@ namespace mivoBex.Example
             Console.WriteLine("getSystemNo(2027): " + xBase.getSystemNo(2027, "mivoBex"));
         }
 
-        private static cysalinPayee1DTO NewPayee(string pKind, string pNo1, string pName)
+        /// <summary>
+        /// 由 schema.sql 建立資料表
+        /// </summary>
+        /// <param name="pSetting">連線設定</param>
+        public static void CreateTables(ConnectionStringSettings pSetting)
+        {
+            DbProviderFactory xFactory = DbProviderFactories.GetFactory(pSetting.ProviderName);
+            using (DbConnection xConnection = xFactory.CreateConnection())
+            using (DbCommand xCommand = xFactory.CreateCommand())
+            {
+                xConnection.ConnectionString = pSetting.ConnectionString;
+                xConnection.Open();
+                xCommand.Connection = xConnection;
+                xCommand.CommandText = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schema.sql"));
+                xCommand.ExecuteNonQuery();
+            }
+        }
+
+        public static cysalinPayee1DTO NewPayee(string pKind, string pNo1, string pName)
         {
             return new cysalinPayee1DTO
             {

@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
-using System.Data.Common;
-using System.IO;
 using System.Linq;
 using AutoMapper;
 using mivoBex.Biz;
 using mivoBex.Domain.DTOs;
+using mivoBex.Example;
 using mivoBex.Interface.AutoMapperProfile;
 using mivoBex.Interface.Service;
 using mivoBex.Repository;
@@ -30,30 +29,12 @@ namespace mivoBex.Tests
         public cysalinPayee1ServiceTests()
         {
             ConnectionStringSettings xSetting = ConfigurationManager.ConnectionStrings["mivoBex"];
-            DbProviderFactory xFactory = DbProviderFactories.GetFactory(xSetting.ProviderName);
-            using (DbConnection xConnection = xFactory.CreateConnection())
-            using (DbCommand xCommand = xFactory.CreateCommand())
-            {
-                xConnection.ConnectionString = xSetting.ConnectionString;
-                xConnection.Open();
-                xCommand.Connection = xConnection;
-                xCommand.CommandText = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schema.sql"));
-                xCommand.ExecuteNonQuery();
-            }
+            Program.CreateTables(xSetting);
 
             _service = new cysalinPayee1Service(new cysalinPayee1Repository(xSetting.ConnectionString, xSetting.ProviderName));
-            _service.NewData(Payee("A", "0001", "臺北市政府"));
-            _service.NewData(Payee("A", "0002", "Joe's Café"));
-            _service.NewData(Payee("B", "0001", "新北市政府"));
-        }
-
-        private static cysalinPayee1DTO Payee(string pKind, string pNo1, string pName)
-        {
-            return new cysalinPayee1DTO
-            {
-                cysalinPayeeKind = pKind, cysalinPayeeNo1 = pNo1, cysalinPayeeName = pName,
-                cysalinYear = 2026, CreateDate = new DateTime(2026, 1, 2), StopFlag = "N"
-            };
+            _service.NewData(Program.NewPayee("A", "0001", "臺北市政府"));
+            _service.NewData(Program.NewPayee("A", "0002", "Joe's Café"));
+            _service.NewData(Program.NewPayee("B", "0001", "新北市政府"));
         }
 
         private static string[] Keys(IEnumerable<cysalinPayee1DTO> pData)
@@ -64,7 +45,7 @@ namespace mivoBex.Tests
         [Fact]
         public void NewData_AddsPayee()
         {
-            Assert.Equal(1, _service.NewData(Payee("C", "0003", "臺中市政府")));
+            Assert.Equal(1, _service.NewData(Program.NewPayee("C", "0003", "臺中市政府")));
 
             cysalinPayee1DTO xFound = _service.SelectDataByKeys("C", "0003").Single();
             Assert.Equal("臺中市政府", xFound.cysalinPayeeName);
@@ -76,18 +57,18 @@ namespace mivoBex.Tests
         [Fact]
         public void NewData_EmptyKindAndNo_ListsEachNumberedAndAddsNothing()
         {
-            Exception ex = Assert.Throws<Exception>(() => _service.NewData(Payee("", "", "空白")));
+            Exception ex = Assert.Throws<Exception>(() => _service.NewData(Program.NewPayee("", "", "空白")));
 
             Assert.Equal("1. cysalinPayeeKind不得為空！" + Environment.NewLine + "2. cysalinPayeeNo1不得為空！", ex.Message);
-            Assert.Equal("1. cysalinPayeeNo1不得為空！", Assert.Throws<Exception>(() => _service.NewData(Payee("C", "", "空白"))).Message);
+            Assert.Equal("1. cysalinPayeeNo1不得為空！", Assert.Throws<Exception>(() => _service.NewData(Program.NewPayee("C", "", "空白"))).Message);
             Assert.Equal(3, _service.SelectAllData().Count());
         }
 
         [Fact]
         public void EditData_ChangesOnlyPayeeFoundByOldKeys()
         {
-            Assert.Equal(1, _service.EditData(Payee("A", "0001", "臺北市政府財政局"), "A", "0001"));
-            Assert.Equal(0, _service.EditData(Payee("C", "0009", "不存在"), "C", "0009"));
+            Assert.Equal(1, _service.EditData(Program.NewPayee("A", "0001", "臺北市政府財政局"), "A", "0001"));
+            Assert.Equal(0, _service.EditData(Program.NewPayee("C", "0009", "不存在"), "C", "0009"));
 
             Assert.Equal(new[] { "臺北市政府財政局", "Joe's Café", "新北市政府" },
                          _service.SelectAllData().Select(x => x.cysalinPayeeName));
@@ -153,7 +134,7 @@ namespace mivoBex.Tests
         {
             Assert.Equal("ptsbPayeeKind", Assert.Throws<ArgumentNullException>(() => _service.SelectDataByKeys("", "0001")).ParamName);
             Assert.Equal("ptsbPayeeNo1", Assert.Throws<ArgumentNullException>(() => _service.DeleteDataByKeys("A", "")).ParamName);
-            Assert.Equal("ptsbPayeeKindOld", Assert.Throws<ArgumentNullException>(() => _service.EditData(Payee("A", "0001", "x"), "", "0001")).ParamName);
+            Assert.Equal("ptsbPayeeKindOld", Assert.Throws<ArgumentNullException>(() => _service.EditData(Program.NewPayee("A", "0001", "x"), "", "0001")).ParamName);
             Assert.Equal(3, _service.SelectAllData().Count());
         }
 
