@@ -10,10 +10,7 @@ namespace Stubs
     {
         public static readonly SqlServerStandInFactory Instance = new SqlServerStandInFactory();
 
-        private static DbProviderFactory Sqlite
-        {
-            get { return DbProviderFactories.GetFactory("Mono.Data.Sqlite"); }
-        }
+        private static readonly DbProviderFactory Sqlite = DbProviderFactories.GetFactory("Mono.Data.Sqlite");
 
         public override DbConnection CreateConnection()
         {
