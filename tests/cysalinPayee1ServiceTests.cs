@@ -144,6 +144,12 @@ namespace mivoBex.Tests
             mivoBexBase01 xBase = new mivoBexBase01();
 
             Assert.Equal(new[] { 1, 2, 1, 3 }, new[] { 2026, 2026, 2027, 2026 }.Select(x => xBase.getSystemNo(x, "mivoBex")));
+
+            // 同時取號也不重複
+            foreach (int xYear in Enumerable.Range(2028, 25))
+            {
+                Assert.Equal(Enumerable.Range(1, 4), Enumerable.Repeat(xYear, 4).AsParallel().WithDegreeOfParallelism(4).Select(x => xBase.getSystemNo(x, "mivoBex")).OrderBy(x => x));
+            }
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Data;
 using System.Data.Common;
 
 namespace mivoBex.DAT
@@ -34,7 +35,13 @@ SELECT SystemNo FROM mivoBex01 WHERE SystemYear = @SystemYear;
                 vCommand.Parameters.Add(vYear);
 
                 vConnection.Open();
-                return Convert.ToInt32(vCommand.ExecuteScalar());
+                using (DbTransaction vTransaction = vConnection.BeginTransaction(IsolationLevel.Serializable))
+                {
+                    vCommand.Transaction = vTransaction;
+                    int vSystemNo = Convert.ToInt32(vCommand.ExecuteScalar());
+                    vTransaction.Commit();
+                    return vSystemNo;
+                }
             }
         }
     }
