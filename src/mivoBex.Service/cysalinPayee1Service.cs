@@ -30,7 +30,6 @@ namespace mivoBex.Service
         {
             using (var Tx = new TransactionScope())
             {
-                Transaction tsx = Transaction.Current;
                 int iResult = 0;
 
                 try
