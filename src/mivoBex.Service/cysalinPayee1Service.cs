@@ -77,7 +77,7 @@ namespace mivoBex.Service
 
                     //查詢原先要修改的資料
                     cysalinPayee1 updatedEntity = _cysalinPayee1Repository.SelectData(
-                                                   new mivoBex.Domain.cysalinPayee1() { cysalinPayeeKind = ptsbPayeeKindOld, cysalinPayeeNo1 = ptsbPayeeNo1Old })
+                                                   new cysalinPayee1() { cysalinPayeeKind = ptsbPayeeKindOld, cysalinPayeeNo1 = ptsbPayeeNo1Old })
                                                .FirstOrDefault();
                     if (pDataModel != null && updatedEntity != null)
                     {
@@ -373,7 +373,7 @@ namespace mivoBex.Service
                 try
                 {
                     //刪除資料
-                    iResult = _cysalinPayee1Repository.DeleteData(new mivoBex.Domain.cysalinPayee1
+                    iResult = _cysalinPayee1Repository.DeleteData(new cysalinPayee1
                     {
                         cysalinPayeeKind = ptsbPayeeKind,
                         cysalinPayeeNo1 = ptsbPayeeNo1
